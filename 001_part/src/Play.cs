@@ -1,0 +1,34 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class Play : MonoBehaviour
+{
+    public GUITexture play;
+
+    public Texture2D[] play_tex;
+
+    public AudioClip click;
+
+    public Play()
+    {
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    /// <summary>
+    /// The scene changes on release. The click sound already started on press.
+    /// </summary>
+    public virtual void OnMouseUp() =>
+        Application.LoadLevel("SceneSelection");
+
+    public virtual void OnMouseDown() =>
+        GetComponent<AudioSource>().PlayOneShot(click);
+}

@@ -1,0 +1,26 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class worldcupWin : MonoBehaviour
+{
+    public TextMesh title;
+
+    public worldcupWin()
+    {
+    }
+
+    public virtual void Start()
+    {
+        // playerNum indexes countries and must be 0..9. With 0 this reads "India are now World
+        // Champions".
+        title.text = RuntimeServices
+            .op_Addition(WorldCupLogic.countries[WorldCupLogic.playerNum],
+                " are now World Champions");
+    }
+
+    public virtual void Update()
+    {
+    }
+}
