@@ -366,7 +366,7 @@ public class MainMenuController : MonoBehaviour
         {
             // The update button appears only when the main set is shown and the stored preference
             // is set.
-            ShowUpdateBtn(b1 && PlayerPrefs.GetInt("showupdatebutton", 0) == 1);
+            ShowUpdateBtn(b1 && PlayerPrefs.GetInt("showupdatebtn", 0) == 1);
 
         }
         else
@@ -593,8 +593,7 @@ public class MainMenuController : MonoBehaviour
         Invoke("Second", 0.15f);
         if (btnGooglePlayLatest != null)
         {
-            // Reads the "showupdatebtn" key, while showObj reads "showupdatebutton". The two are
-            // separate preferences.
+            // Reads the "showupdatebtn" key that GPGDemo stores, as showObj does.
             btnGooglePlayLatest.gameObject.SetActive(PlayerPrefs.GetInt("showupdatebtn", 0) == 1);
         }
         ChallengePanelBackButton.gameObject.SetActive(false);
