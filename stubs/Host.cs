@@ -83,7 +83,7 @@ namespace UnityEngine
         {
             if (type.IsArray)
             {
-                if (Make(type.GetElementType(), name + 0) == null) return null;
+                if (!typeof(Object).IsAssignableFrom(type.GetElementType())) return null;
                 Array array = Array.CreateInstance(type.GetElementType(), 10);
                 for (int i = 0; i < array.Length; i++) array.SetValue(Make(type.GetElementType(), name + i), i);
                 return array;
