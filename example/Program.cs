@@ -46,7 +46,7 @@ while (!Host.Quitting && (line = Console.ReadLine()) != null)
 }
 PlayerPrefs.Save();
 
-// Every active text and picture, with its object's name.
+// Every active text, picture and button, with its object's name.
 static void Show()
 {
     foreach (GameObject o in Host.Objects.Where(o => o.activeSelf))
@@ -56,6 +56,7 @@ static void Show()
             ?? o.GetComponent<Image>()?.sprite?.texture ?? o.GetComponent<Renderer>()?.material.mainTexture;
         if (text != null) Console.WriteLine("  " + o.name + ": " + text.Replace("\n", " / "));
         if (picture != null) Console.WriteLine("  " + o.name + " shows " + picture.name);
+        if (o.GetComponent<Button>()) Console.WriteLine("  " + o.name + " [button]");
         if (Scenes.Hidden.Contains(o)) Console.WriteLine("  " + o.name + " is shown");
     }
 }
