@@ -1,6 +1,6 @@
 // The start: does the host's part of Unity's player. Loads the first scene (MainMenu, or the one
 // named as the argument), then reads one command a line from standard input:
-//   load SCENE | click METHOD [ARG] | key NAME | tap X Y | ball RUNS | frames N | show
+//   load SCENE | click METHOD [ARG] | choose ITEM | key NAME | tap X Y | ball RUNS | frames N | show
 using System;
 using System.Linq;
 using UnityEngine;
@@ -24,6 +24,11 @@ while (!Host.Quitting && (line = Console.ReadLine()) != null)
         case "click":
             if (!Host.Click(word[1], word.Length > 2 ? word[2] : null)) Console.WriteLine("no script has " + word[1]);
             break;
+        case "choose":
+            UIPopupList popup = Host.Objects.Where(o => o.activeSelf).Select(o => o.GetComponent<UIPopupList>()).FirstOrDefault(p => p);
+            if (popup) popup.value = word[1];
+            else Console.WriteLine("no popup list in this scene");
+            break;
         case "key":
             Host.Key(Enum.Parse<KeyCode>(word[1]));
             break;
@@ -40,13 +45,13 @@ while (!Host.Quitting && (line = Console.ReadLine()) != null)
             Show();
             break;
         default:
-            Console.WriteLine("commands: load SCENE, click METHOD [ARG], key NAME, tap X Y, ball RUNS, frames N, show");
+            Console.WriteLine("commands: load SCENE, click METHOD [ARG], choose ITEM, key NAME, tap X Y, ball RUNS, frames N, show");
             break;
     }
 }
 PlayerPrefs.Save();
 
-// Every active text, picture and button, with its object's name.
+// Every active text, picture, button and popup list, with its object's name.
 static void Show()
 {
     foreach (GameObject o in Host.Objects.Where(o => o.activeSelf))
@@ -57,6 +62,7 @@ static void Show()
         if (text != null) Console.WriteLine("  " + o.name + ": " + text.Replace("\n", " / "));
         if (picture != null) Console.WriteLine("  " + o.name + " shows " + picture.name);
         if (o.GetComponent<Button>()) Console.WriteLine("  " + o.name + " [button]");
+        if (o.GetComponent<UIPopupList>()) Console.WriteLine("  " + o.name + " [popup list]: " + o.GetComponent<UIPopupList>().value);
         if (Scenes.Hidden.Contains(o)) Console.WriteLine("  " + o.name + " is shown");
     }
 }

@@ -16,11 +16,13 @@ public static class Scenes
                 panel.AddComponent<Animator>();
             Hide(menu.Shop, menu.ContactUs, menu.Loading, menu.btnCongratsFreeCoins.gameObject);
             Hide(menu.gameObjToHide_ForContactUs);
-            Host.Spawn<GPGDemo>();
-            Host.Spawn<LevelUnlock>();
+            GPGDemo playGames = Host.Spawn<GPGDemo>();
+            playGames.setBtnLogin(playGames.btnLogin);
+            playGames.setBtnLogout(playGames.btnLogout);
+            Locks(Host.Spawn<LevelUnlock>());
             Host.Spawn<LanguageSelection>();
             Host.Spawn<ScreenShot>();
-            Host.Spawn<ConsoleToggler>();
+            Hide(Host.Spawn<ConsoleToggler>().console);
         });
         Host.Scene("InfinitPlay", () =>
         {
@@ -40,7 +42,7 @@ public static class Scenes
             foreach (GameObject part in new[] { kit.head, kit.RFoot, kit.LFoot, kit.RThigh, kit.LThigh, kit.RUpperArm, kit.LUpperArm, kit.body })
                 part.AddComponent<Renderer>();
         });
-        Host.Scene("SceneSelection", () => Host.Spawn<LevelUnlock>());
+        Host.Scene("SceneSelection", () => Locks(Host.Spawn<LevelUnlock>()));
         Host.Scene("Title", () =>
         {
             Play play = Host.Spawn<Play>();
@@ -82,6 +84,13 @@ public static class Scenes
             GameChallenge.AddScore(runs);
         }
         return Game.instance || GameChallenge.instance;
+    }
+
+    /// <summary>Each lock image shows LevelUnlock's locked picture.</summary>
+    static void Locks(LevelUnlock unlock)
+    {
+        foreach (UnityEngine.UI.Image image in unlock.imageArrayLock)
+            image.sprite = Sprite.Create(unlock.locked, new Rect(0, 0, unlock.locked.width, unlock.locked.height), new Vector2(0.5f, 0.5f));
     }
 
     static void Hide(params GameObject[] objects)

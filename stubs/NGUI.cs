@@ -49,7 +49,7 @@ public class UIPopupList : Behaviour
 }
 
 /// <summary>
-/// The chosen language is kept in PlayerPrefs.
+/// The chosen language is kept in PlayerPrefs, and logged when it is set.
 /// </summary>
 public static class Localization
 {
@@ -58,6 +58,10 @@ public static class Localization
     public static string language
     {
         get => PlayerPrefs.GetString("Language", "English");
-        set => PlayerPrefs.SetString("Language", value);
+        set
+        {
+            Debug.Log("Language " + value);
+            PlayerPrefs.SetString("Language", value);
+        }
     }
 }

@@ -157,11 +157,11 @@ public class MainMenuTests : GameTest
     public void ConsoleButtonTogglesTheConsole()
     {
         Load("MainMenu");
-        bool shown = ConsoleToggler.instance.console.activeSelf;
+        Assert.False(ConsoleToggler.instance.console.activeSelf);
         Host.Click("btnConsoleClicked");
-        Assert.Equal(!shown, ConsoleToggler.instance.console.activeSelf);
+        Assert.True(ConsoleToggler.instance.console.activeSelf);
         Host.Click("btnConsoleClicked");
-        Assert.Equal(shown, ConsoleToggler.instance.console.activeSelf);
+        Assert.False(ConsoleToggler.instance.console.activeSelf);
     }
 
     [Fact]

@@ -7,7 +7,7 @@ public class PlayGamesTests : GameTest
     static GPGDemo Gpg => GPGDemo.Instance;
 
     [Fact]
-    public void SignInSwitchesTheButtonsAndStoresIdAndName()
+    public void SignInSwitchesTheButtonsOnEveryMenuLoadAndStoresIdAndName()
     {
         Environment.SetEnvironmentVariable("PLAY_GAMES_PLAYER", "g1|Sam");
         Load("MainMenu");
@@ -16,6 +16,10 @@ public class PlayGamesTests : GameTest
         Assert.False(Gpg.btnLogin.gameObject.activeSelf);
         Assert.True(Gpg.goLogout.activeSelf && !Gpg.goLogin.activeSelf);
         Assert.Contains(Host.Lines, l => l.Contains("&gpname=Fnz&gpid=t1&"));
+        Load("InfinitPlay");
+        Load("MainMenu");
+        Assert.True(Gpg.btnLogout.gameObject.activeSelf);
+        Assert.False(Gpg.btnLogin.gameObject.activeSelf);
     }
 
     [Fact]
