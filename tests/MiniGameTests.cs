@@ -42,10 +42,12 @@ public class MiniGameTests : GameTest
         Host.Tap(400, 100);
         Assert.True(Logged("Sound reloadSound"));
         Assert.Equal(-1, gun.bullets);
+        Assert.Equal("0", gun.bulletText.text);
         Host.Tap(400, 100);
         Assert.Equal(15, Host.Lines.FindAll(l => l == "Sound shootSound").Count);
         Host.Frames(30);
         Assert.Equal(15, gun.bullets);
+        Assert.Equal("15", gun.bulletText.text);
     }
 
     [Fact]

@@ -170,8 +170,8 @@ public class Move1 : MonoBehaviour
         // The firing texture shows for 0.02 s, then the idle texture comes back.
         yield return new WaitForSeconds(0.02f);
         playerGun.texture = gun;
-        if (bullets == 0) StartCoroutine(ReloadAnim());
         bulletText.text = bullets.ToString("f0");
+        if (bullets == 0) StartCoroutine(ReloadAnim());
     }
 
     public virtual IEnumerator ReloadAnim()
@@ -189,6 +189,7 @@ public class Move1 : MonoBehaviour
         }
         playerGun.texture = gun;
         bullets = 15;
+        bulletText.text = bullets.ToString("f0");
     }
 
     public virtual void OnMouseDown()
