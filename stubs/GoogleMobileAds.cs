@@ -1,5 +1,6 @@
 // Stand-in for the AdMob ad network (GoogleMobileAdsBanner, GoogleMobileAdsRewarded and the
-// GoogleMobileAds.Api namespace): ads are logged, and a rewarded ad is always watched.
+// GoogleMobileAds.Api namespace): ads are logged, and a rewarded ad is watched whenever one is
+// loaded, which is always unless a test says otherwise.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api { }
@@ -20,11 +21,13 @@ public class GoogleMobileAdsRewarded : MonoBehaviour
     public delegate void RewardResulVoidtDelegate();
 
     public static GoogleMobileAdsRewarded instance;
+    public static bool loaded = true;
 
     void Awake() => instance = this;
 
     public bool showAd(RewardResulVoidtDelegate onRewarded)
     {
+        if (!loaded) return false;
         Host.Log("AdMob: rewarded ad watched");
         onRewarded?.Invoke();
         return true;

@@ -53,16 +53,19 @@ namespace UnityEngine.Advertisements
     }
 
     /// <summary>
-    /// Unity Ads: an ad is always ready, and each one shown is watched to the end.
+    /// Unity Ads: an ad is always ready, and each one shown ends with result: watched to the end
+    /// unless a test sets another.
     /// </summary>
     public static class Advertisement
     {
+        public static ShowResult result = ShowResult.Finished;
+
         public static bool IsReady(string placementId) => true;
 
         public static void Show(string placementId, ShowOptions options)
         {
             Host.Log("Unity Ads: showing " + placementId);
-            options.resultCallback?.Invoke(ShowResult.Finished);
+            options.resultCallback?.Invoke(result);
         }
     }
 }

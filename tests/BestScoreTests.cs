@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public class BestScoreTests : GameTest
@@ -64,5 +65,21 @@ public class BestScoreTests : GameTest
         Assert.NotSame(game, Game.instance);
         Assert.Equal(5, PlayerPrefs.GetInt("coins"));
         Assert.Equal(2, Game.m_siContinueCount);
+    }
+
+    [Fact]
+    public void AnAdThatIsNotWatchedLeavesTheRestartANewGame()
+    {
+        Play();
+        Scenes.Ball(4);
+        Scenes.Ball(0);
+        GoogleMobileAdsRewarded.loaded = false;
+        Host.Click("AdvertContinueEndGame");
+        Advertisement.result = ShowResult.Skipped;
+        Host.Click("AdvertContinueEndGameUnity");
+        Host.Click("btnRestart");
+        Host.Frame();
+        Assert.False(Game.m_sbLbContinue);
+        Assert.Equal("0", Game.instance.gamePanel.runs.text);
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,6 +37,8 @@ public abstract class GameTest
         YouWin.win = false;
         WorldCupLogic.playerNum = 0;
         Localization.knownLanguages = null;
+        GoogleMobileAdsRewarded.loaded = true;
+        Advertisement.result = ShowResult.Finished;
     }
 
     protected static void Load(string scene)

@@ -164,6 +164,7 @@ public class Game : MonoBehaviour {
 
     void advertDone()
     {
+        saveData();
         Restart();
     }
 
@@ -196,7 +197,6 @@ public class Game : MonoBehaviour {
 
     public void AdvertContinueEndGame() {
         m_bRespondingToButtonClick = true;
-        saveData();
 
         DSUtil.CustomEventAnalytics("best_score_btn_rewarded_ad_try", "admob");
         if (GoogleMobileAdsRewarded.instance.showAd(advertDoneAdmob))
@@ -207,7 +207,6 @@ public class Game : MonoBehaviour {
     public void AdvertContinueEndGameUnity()
     {
         m_bRespondingToButtonClick = true;
-        saveData();
 
         ShowRewardedAdUnity();
     }
