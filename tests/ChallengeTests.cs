@@ -74,7 +74,7 @@ public class ChallengeTests : GameTest
     }
 
     [Fact]
-    public void LevelSelectFollowsUnlockAndLoadsUpToOnePastIt()
+    public void LevelSelectLoadsOnlyTheLevelsItShowsUnlocked()
     {
         Load("MainMenu");
         PlayerPrefs.SetInt("unlock", 2);
@@ -82,10 +82,10 @@ public class ChallengeTests : GameTest
         LevelUnlock select = Script<LevelUnlock>();
         Assert.False(select.imageArrayLock[2].gameObject.activeSelf);
         Assert.True(select.imageArrayLock[3].gameObject.activeSelf);
-        Host.Click("ButtonClicked", "4");
-        Assert.Equal(4, Application.loadedLevel);
         Host.Click("ButtonClicked", "3");
+        Assert.Equal(4, Application.loadedLevel);
+        Host.Click("ButtonClicked", "2");
         Assert.Equal(2, Application.loadedLevel);
-        Assert.Equal(3, PlayerPrefs.GetInt("level"));
+        Assert.Equal(2, PlayerPrefs.GetInt("level"));
     }
 }

@@ -34,8 +34,8 @@ public class LevelUnlock : MonoBehaviour {
    
     public void ButtonClicked(int i)
     {
-        // Allows one level past "unlock". With unlock=2, indices 0 to 3 load.
-        if (i <= PlayerPrefs.GetInt("unlock")+1)
+        // Only the levels that Start shows unlocked load. With unlock=2, indices 0 to 2 load.
+        if (i <= PlayerPrefs.GetInt("unlock"))
         {
             PlayerPrefs.SetInt("level", i);
             Application.LoadLevel("ChallengeMode");
