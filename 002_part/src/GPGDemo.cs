@@ -77,7 +77,8 @@ public class GPGDemo : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (MainMenuController.m_sbShowObj)
+		// Both buttons stay hidden while a sign-in is in progress.
+		if (MainMenuController.m_sbShowObj && !bLoggingIn)
 		{
 			
 			// bSignedOut keeps the login button showing after an explicit sign-out, whatever
@@ -556,15 +557,15 @@ public class GPGDemo : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only ASCII letters match the regex; every other character passes through unchanged. input
-    /// must not be null, since foreach over null throws.
+    /// Only ASCII letters match the regex; every other character passes through unchanged. A null
+    /// input, such as a player with no name, gives an empty string.
     /// </summary>
     public static string Rot13(string input)
     {
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
         System.Text.RegularExpressions.Regex rot13Regex = new System.Text.RegularExpressions.Regex("[A-Za-z]");
         char currentChar;
-        foreach (char c in input)
+        foreach (char c in input ?? string.Empty)
         {
             currentChar = c;
             if (rot13Regex.IsMatch(currentChar.ToString()))

@@ -190,11 +190,13 @@ public class GameChallenge : MonoBehaviour {
     {
         if (Input.GetKeyDown(KeyCode.Escape) || bForce)
         {
+            // A screenshot also sets m_bBackPrevPress, to time its message; it is no first press.
+            bool bAfterScreenShot = m_bMessageScreenShot;
             if (!bForce)
             {
                 m_bMessageScreenShot = false;
             }
-            if (m_bBackPrevPress && iFrameCount - iFrameBackPress < 60)
+            if (m_bBackPrevPress && !bAfterScreenShot && iFrameCount - iFrameBackPress < 60)
             {
                 DSUtil.CustomEventAnalytics("backpress", "challenge");
                 Application.LoadLevel("MainMenu");

@@ -300,6 +300,8 @@ public class MainMenuController : MonoBehaviour
     }
     void updateSSText()
     {
+        // The sprite shown was made here for the last screenshot; it is released before it is replaced.
+        if (ssPreviewImage.sprite != null) Destroy(ssPreviewImage.sprite);
         if (ScreenShot.ssLastClicked == -1)
         {
 
