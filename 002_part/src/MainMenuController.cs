@@ -300,7 +300,7 @@ public class MainMenuController : MonoBehaviour
     }
     void updateSSText()
     {
-        // The sprite shown was made here for the last screenshot; it is released before it is replaced.
+        // The sprite made here for the screenshot shown last is released before it is replaced.
         if (ssPreviewImage.sprite != null) Destroy(ssPreviewImage.sprite);
         if (ScreenShot.ssLastClicked == -1)
         {
