@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -76,7 +75,7 @@ public class Move1 : MonoBehaviour
     {
         // The high score key is "highScore" followed by num. With num 2 the key is "highScore2",
         // so each num keeps its own record.
-        highScore = PlayerPrefs.GetInt(RuntimeServices.op_Addition("highScore", num));
+        highScore = PlayerPrefs.GetInt("highScore" + num);
         pos = transform.position;
         qTo = transform.rotation;
     }
@@ -104,19 +103,19 @@ public class Move1 : MonoBehaviour
             {
                 highScore = score;
                 PlayerPrefs.SetInt(
-                    RuntimeServices.op_Addition("highScore", num),
+                    "highScore" + num,
                     highScore);
             }
             else if (highScore < score)
             {
                 highScore = score;
                 PlayerPrefs.SetInt(
-                    RuntimeServices.op_Addition("highScore", num),
+                    "highScore" + num,
                     highScore);
             }
         }
         // This is read back every frame, so the label always shows the stored record.
-        highScore = PlayerPrefs.GetInt(RuntimeServices.op_Addition("highScore", num));
+        highScore = PlayerPrefs.GetInt("highScore" + num);
         highScoreText.text = highScore.ToString("f0");
         if (Input.GetMouseButtonUp(0)) down = false;
         float newY;
@@ -162,9 +161,7 @@ public class Move1 : MonoBehaviour
         shotsText.text = counter.ToString("f0");
         // This is integer division, so 3 hits in 4 shots gives 75. counter is at least 1 here.
         accuracy = shots * 100 / counter;
-        accuracyText.text = RuntimeServices.op_Addition(
-            accuracy.ToString("f0"),
-            "%");
+        accuracyText.text = accuracy.ToString("f0") + "%";
         playerGun.texture = shootGun;
         GetComponent<AudioSource>().PlayOneShot(shootSound);
         // The firing texture shows for 0.02 s, then the idle texture comes back.

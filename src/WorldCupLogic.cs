@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -125,15 +124,9 @@ public class WorldCupLogic : MonoBehaviour
             country = PlayerPrefs.GetInt("was_country", 0);
             j = 0;
             for (; j < 9; j++)
-                Opp[j] = PlayerPrefs.GetInt(
-                    RuntimeServices.op_Addition("was_opp", j),
-                    0);
+                Opp[j] = PlayerPrefs.GetInt("was_opp" + j, 0);
             playerNum = PlayerPrefs.GetInt("was_player_num", 0);
-            matchText.text = RuntimeServices
-                .op_Addition(
-                    RuntimeServices.op_Addition("Match  ", country + 1),
-                    "  of  9")
-                .ToUpper();
+            matchText.text = ("Match  " + (country + 1) + "  of  9").ToUpper();
             // A saved label replaces the computed one, so stage names such as the semi final
             // survive a resume.
             matchText.text = PlayerPrefs.GetString(
@@ -141,18 +134,8 @@ public class WorldCupLogic : MonoBehaviour
                 matchText.text);
             yourFlag.texture = flags[playerNum];
             opponentFlag.texture = flags[Opp[country]];
-            titleText.text = RuntimeServices
-                .op_Addition(
-                    RuntimeServices.op_Addition(countries[playerNum],
-                        "  VS  "),
-                    countries[Opp[country]])
-                .ToUpper();
-            scoreText.text = RuntimeServices
-                .op_Addition(
-                    RuntimeServices.op_Addition("Target  :  ",
-                        PlayerPrefs.GetInt("bs_target_was", 1)),
-                    "  RUNS")
-                .ToUpper();
+            titleText.text = (countries[playerNum] + "  VS  " + countries[Opp[country]]).ToUpper();
+            scoreText.text = ("Target  :  " + PlayerPrefs.GetInt("bs_target_was", 1) + "  RUNS").ToUpper();
             PlayerPrefs.SetInt(
                 "Target",
                 PlayerPrefs.GetInt("bs_target_was", 1));
@@ -184,32 +167,13 @@ public class WorldCupLogic : MonoBehaviour
                 r = i;
                 i = r + 1;
                 Opp1[r] = OPPONENT[rand][j];
-                print(
-                    RuntimeServices.op_Addition(
-                        RuntimeServices.op_Addition(
-                            RuntimeServices.op_Addition("aaaa", Opp[i - 1]),
-                            "="),
-                        OPPONENT[rand][j]));
+                print("aaaa" + Opp[i - 1] + "=" + OPPONENT[rand][j]);
             }
-            matchText.text = RuntimeServices
-                .op_Addition(
-                    RuntimeServices.op_Addition("Match  ", country + 1),
-                    "  of  9")
-                .ToUpper();
+            matchText.text = ("Match  " + (country + 1) + "  of  9").ToUpper();
             yourFlag.texture = flags[playerNum];
             opponentFlag.texture = flags[Opp[country]];
-            titleText.text = RuntimeServices
-                .op_Addition(
-                    RuntimeServices.op_Addition(countries[playerNum],
-                        "  VS  "),
-                    countries[Opp[country]])
-                .ToUpper();
-            scoreText.text = RuntimeServices
-                .op_Addition(
-                    RuntimeServices.op_Addition("Target  :  ",
-                        TARGET[rand][country]),
-                    "  RUNS")
-                .ToUpper();
+            titleText.text = (countries[playerNum] + "  VS  " + countries[Opp[country]]).ToUpper();
+            scoreText.text = ("Target  :  " + TARGET[rand][country] + "  RUNS").ToUpper();
             PlayerPrefs.SetInt(
                 "Target",
                 TARGET[rand][country]);
@@ -250,26 +214,15 @@ public class WorldCupLogic : MonoBehaviour
         // Stored 1-based, so the first match is saved as 1.
         PlayerPrefs.SetInt("wcup_match", country + 1);
         if (country <= 5)
-            matchText.text = RuntimeServices
-                .op_Addition(
-                    RuntimeServices.op_Addition("Match ", country + 1),
-                    " of 9");
+            matchText.text = "Match " + (country + 1) + " of 9";
         else if (country == 6)
             matchText.text = "Quarter Final".ToUpper();
         else if (country == 7)
             matchText.text = "Semi Final".ToUpper();
         else if (country == 8)
             matchText.text = "Worldcup Final".ToUpper();
-        titleText.text = RuntimeServices
-            .op_Addition(
-                RuntimeServices.op_Addition(countries[playerNum],
-                    "  VS  "),
-                countries[Opp[country]])
-            .ToUpper();
-        scoreText.text = RuntimeServices
-            .op_Addition("Target  :  ",
-                TARGET[rand][country])
-            .ToUpper();
+        titleText.text = (countries[playerNum] + "  VS  " + countries[Opp[country]]).ToUpper();
+        scoreText.text = ("Target  :  " + TARGET[rand][country]).ToUpper();
         PlayerPrefs.SetInt(
             "Target",
             TARGET[rand][country]);
@@ -288,9 +241,7 @@ public class WorldCupLogic : MonoBehaviour
         PlayerPrefs.SetInt("was_country", country);
         i = 0;
         for (; i < 9; i++)
-            PlayerPrefs.SetInt(
-                RuntimeServices.op_Addition("was_opp", i),
-                Opp[i]);
+            PlayerPrefs.SetInt("was_opp" + i, Opp[i]);
         PlayerPrefs.SetInt("was_player_num", playerNum);
         PlayerPrefs.SetString("was_match_text", matchText.text);
     }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -15,9 +14,7 @@ public class worldcupWin : MonoBehaviour
     {
         // playerNum indexes countries and must be 0..9. With 0 this reads "India are now World
         // Champions".
-        title.text = RuntimeServices
-            .op_Addition(WorldCupLogic.countries[WorldCupLogic.playerNum],
-                " are now World Champions");
+        title.text = WorldCupLogic.countries[WorldCupLogic.playerNum] + " are now World Champions";
     }
 
     public virtual void Update()
