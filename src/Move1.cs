@@ -118,7 +118,6 @@ public class Move1 : MonoBehaviour
         highScore = PlayerPrefs.GetInt("highScore" + num);
         highScoreText.text = highScore.ToString("f0");
         if (Input.GetMouseButtonUp(0)) down = false;
-        float newY;
         if (down)
         {
             pos.x = pos.x + 4.2f;
@@ -126,13 +125,13 @@ public class Move1 : MonoBehaviour
                 pos.y = pos.y + yThreshold;
             // For example, mouse y 200 on a 600 high screen gives (200 + 100) / 600 = 0.5. The
             // result is capped at 0.7.
-            newY = Mathf.Clamp(
-                ((float)Input.mousePosition.y + 100f) / (float)Screen.height,
+            float newY = Mathf.Clamp(
+                (Input.mousePosition.y + 100f) / Screen.height,
                 0f,
                 0.7f);
             // x is the screen fraction plus 0.08. Mouse x 400 on an 800 wide screen gives 0.58.
             transform.position = new Vector3(
-                (float)Input.mousePosition.x / (float)Screen.width + 0.08f,
+                Input.mousePosition.x / Screen.width + 0.08f,
                 newY,
                 10f);
         }
@@ -144,9 +143,7 @@ public class Move1 : MonoBehaviour
         // button-down test still holds.
         if (Input.GetMouseButtonDown(0))
         {
-            Vector2 mousePosition = (Vector2)Camera
-                .main
-                .ScreenToWorldPoint(Input.mousePosition);
+            Vector2 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Collider2D hitCollider = Physics2D.OverlapPoint(mousePosition);
             if (hitCollider != null && hitCollider.transform.tag == "Enemy")
             {
@@ -177,12 +174,10 @@ public class Move1 : MonoBehaviour
         // reload frame lasts 0.03 s.
         bullets = -1;
         GetComponent<AudioSource>().PlayOneShot(reloadSound);
-        int i = 0;
-        while (i < reload.Length)
+        for (int i = 0; i < reload.Length; i++)
         {
             playerGun.texture = reload[i];
             yield return new WaitForSeconds(0.03f);
-            i++;
         }
         playerGun.texture = gun;
         bullets = 15;

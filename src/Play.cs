@@ -10,10 +10,6 @@ public class Play : MonoBehaviour
 
     public AudioClip click;
 
-    public Play()
-    {
-    }
-
     public virtual void Start()
     {
     }

@@ -32,10 +32,6 @@ public class UniformCotroller_ : MonoBehaviour
 
     public GameObject body;
 
-    public UniformCotroller_()
-    {
-    }
-
     public virtual void Start()
     {
         // Player numbers 0 and 1 swap kit textures, and every other number maps straight across.

@@ -111,7 +111,6 @@ public class WorldCupLogic : MonoBehaviour
     public virtual void Start()
     {
         int i = 0;
-        int j = 0;
         // In test mode every target is overwritten before either branch reads TARGET.
         if (PlayerPrefs.GetInt("wc_test", 0) == 1)
             target_set();
@@ -122,8 +121,7 @@ public class WorldCupLogic : MonoBehaviour
             YouWin.win = false;
             rand = PlayerPrefs.GetInt("was_rand", 0);
             country = PlayerPrefs.GetInt("was_country", 0);
-            j = 0;
-            for (; j < 9; j++)
+            for (int j = 0; j < 9; j++)
                 Opp[j] = PlayerPrefs.GetInt("was_opp" + j, 0);
             playerNum = PlayerPrefs.GetInt("was_player_num", 0);
             matchText.text = ("Match  " + (country + 1) + "  of  9").ToUpper();
@@ -148,11 +146,10 @@ public class WorldCupLogic : MonoBehaviour
             // The maximum is exclusive, so rand is 0..5.
             rand = UnityEngine.Random.Range(0, 6);
             country = 0;
-            j = 0;
             // The player's index is stepped over, and if it is last the loop stops. For example,
             // order 9,8,5,1,... with player 5 gives Opp 9,8,1,... playerNum must be in the order,
             // or a tenth write runs past Opp's nine slots.
-            for (; j < OPPONENT[rand].Length; j++)
+            for (int j = 0; j < OPPONENT[rand].Length; j++)
             {
                 if (OPPONENT[rand][j] == playerNum)
                 {
@@ -162,11 +159,7 @@ public class WorldCupLogic : MonoBehaviour
                     }
                     j++;
                 }
-                int[] Opp1 = Opp;
-                int r;
-                r = i;
-                i = r + 1;
-                Opp1[r] = OPPONENT[rand][j];
+                Opp[i++] = OPPONENT[rand][j];
                 print("aaaa" + Opp[i - 1] + "=" + OPPONENT[rand][j]);
             }
             matchText.text = ("Match  " + (country + 1) + "  of  9").ToUpper();
@@ -188,17 +181,10 @@ public class WorldCupLogic : MonoBehaviour
     /// </summary>
     public virtual void target_set()
     {
-        int i = 0;
-        int j;
-        int defaultvalue = 1;
-        defaultvalue = PlayerPrefs.GetInt(
-            "wc_test_target",
-            defaultvalue);
-        i = 0;
-        for (; i < 6; i++)
+        int defaultvalue = PlayerPrefs.GetInt("wc_test_target", 1);
+        for (int i = 0; i < 6; i++)
         {
-            j = 0;
-            for (; j < 10; j++)
+            for (int j = 0; j < 10; j++)
                 TARGET[i][j] = defaultvalue;
         }
     }
@@ -235,12 +221,10 @@ public class WorldCupLogic : MonoBehaviour
     /// </summary>
     public virtual void saveMatch()
     {
-        int i = 0;
         YouWin.win = false;
         PlayerPrefs.SetInt("was_rand", rand);
         PlayerPrefs.SetInt("was_country", country);
-        i = 0;
-        for (; i < 9; i++)
+        for (int i = 0; i < 9; i++)
             PlayerPrefs.SetInt("was_opp" + i, Opp[i]);
         PlayerPrefs.SetInt("was_player_num", playerNum);
         PlayerPrefs.SetString("was_match_text", matchText.text);

@@ -10,10 +10,6 @@ public class YouWin : MonoBehaviour
     [NonSerialized]
     public static bool win;
 
-    public YouWin()
-    {
-    }
-
     public virtual void Start()
     {
         win = true;

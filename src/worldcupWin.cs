@@ -6,10 +6,6 @@ public class worldcupWin : MonoBehaviour
 {
     public TextMesh title;
 
-    public worldcupWin()
-    {
-    }
-
     public virtual void Start()
     {
         // playerNum indexes countries and must be 0..9. With 0 this reads "India are now World
